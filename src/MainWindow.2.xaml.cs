@@ -17,9 +17,7 @@ using System.IO;
 using System.Diagnostics;
 using System.Reflection;
 using Microsoft.Win32;
-using 远程;
 using picker;
-using 飞檐走壁;
 using Comm_BUT;
 using SmartKey.HelpFunc;
 namespace SmartKey
@@ -49,6 +47,26 @@ namespace SmartKey
         filePicker fpickerX = new filePicker();
         private string seltevia_flag = "";
         private UIAssocate _UIRes=new UIAssocate();
+        private int Current_Function, list_item_count, current_index_fn, text_down_flag, Rec_Time_flag, Keyboard_Capture,
+                    Insert_mode, Insert_tag, skin_color, backgroung, NRM_flag, OC_Checked_flag, Gridfun1_enable, Gridfun2_enable;
+        private bool m_IsPressed;
+        private string CurrentPath, multiLangXml, Current_Page, KB_IMG_temp, TI_IMG_temp, MS_IMG_temp, cur_path,
+                       Lock_Password = "", Exe_Macro_file = "", x_str = "0", y_str = "0";
+        private Uri iconUri;
+        private BitmapImage Shortcut_Folder_img;
+        // The theme's top bar image, shown through the title bar's brush.
+        private BitmapImage back_B { get { return (BitmapImage)win_back.ImageSource; } set { win_back.ImageSource = value; } }
+        private double SlideDown_Org, SlideUp_Org;
+        private StreamWriter file_writer;
+        private gma.System.Windows.UserActivityHook actHook;
+        // True from an F key's press to its release while the monitor runs, so that the key's
+        // repeats do not play its action again.
+        private bool[] F_Key_Held = new bool[12];
+        private ImageBrush F1R_F, F1R_B, F2R_F, F2R_B, F3R_F, F3R_B, F4R_F, F4R_B, F5R_F, F5R_B, F6R_F, F6R_B,
+                           F7R_F, F7R_B, F8R_F, F8R_B, F9R_F, F9R_B, F10R_F, F10R_B, F11R_F, F11R_B, F12R_F, F12R_B;
+        private ImageBrush Rec_Key_Img_Org, Rec_Key_Img_Press, Rec_Mouse_Img_Org, Rec_Mouse_Img_Press,
+                           Rec_Time_Img_Org, Rec_Time_Img_Press, Rec_Clear_Img_Org, Rec_Clear_Img_Press,
+                           Folder_Org, Folder_Press, Exe_Org, Exe_Press, Lock_Org, Lock_Press, Refresh_ON_Org, Refresh_ON_Press;
 
         public MainWindow()
         {
@@ -96,6 +114,8 @@ namespace SmartKey
             try
             {
                 actHook = new gma.System.Windows.UserActivityHook();
+                actHook.KeyDown += actHook_KeyDown;
+                actHook.KeyUp += actHook_KeyUp;
             }
             catch
             {
@@ -826,6 +846,320 @@ namespace SmartKey
             Col_Sel.Background=(Brush)this.FindResource("D_BG");
             Gridfun2_enable = 1;
             Gridfun1_enable = 0;
+        }
+
+        /// <summary>
+        /// The dark background: the mirror of Button_Click_5, with the grid flags the other way.
+        /// </summary>
+        private void Button_Click_6(object sender, RoutedEventArgs e)//黑底
+        {
+            Col_Sel.Background = (Brush)this.FindResource("B_BG");
+            Gridfun1_enable = 1;
+            Gridfun2_enable = 0;
+        }
+
+        /// <summary>
+        /// The window has no frame of its own, so it is dragged by any part that does not take
+        /// the click itself. The button may already be up when the press comes back from a
+        /// message box, and then there is nothing to drag.
+        /// </summary>
+        private void Window_MouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
+        {
+            if (Mouse.LeftButton == MouseButtonState.Pressed) DragMove();
+        }
+
+        /// <summary>
+        /// Key recording listens on the window (Window_KeyDown), so the shown window takes the
+        /// keyboard focus.
+        /// </summary>
+        private void Window_Loaded_1(object sender, RoutedEventArgs e)
+        {
+            Keyboard.Focus(this);
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        public static extern bool SystemParametersInfo(uint uiAction, uint uiParam, uint pvParam, uint fWinIni);
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr dwExtraInfo);
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool SetCursorPos(int X, int Y);
+
+        /// <summary>
+        /// Shared by sliderDown, KeyDelay and KeySpeed: the moved slider's value, rounded as
+        /// Record_Sniper stores it, shows in its label.
+        /// </summary>
+        private void sliderDown_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            String value = e.NewValue.ToString("0");
+            if (sender == sliderDown) MKeyD_text.Content = value;
+            if (sender == KeyDelay) KeyD.Content = value;
+            if (sender == KeySpeed) KeyS.Content = value;
+        }
+
+        private void sliderUp_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            MKeyU_text.Content = e.NewValue.ToString("0");
+        }
+
+        /// <summary>
+        /// Both pointer sliders and the Windows pointer speed back to 10, as a key change does.
+        /// </summary>
+        private void DefaultSpeedSet_Click(object sender, RoutedEventArgs e)
+        {
+            sliderDown.Value = 10;
+            sliderUp.Value = 10;
+            // 113 is SPI_SETMOUSESPEED.
+            SystemParametersInfo(113, 0, 10, 0);
+        }
+
+        /// <summary>
+        /// Applies the keyboard sliders to Windows: 11 is SPI_SETKEYBOARDSPEED (0 to 31) and 23
+        /// SPI_SETKEYBOARDDELAY (0 to 3).
+        /// </summary>
+        private void KeySpeedSet_Click(object sender, RoutedEventArgs e)
+        {
+            SystemParametersInfo(11, Convert.ToUInt32(KeySpeed.Value), 0, 0);
+            SystemParametersInfo(23, Convert.ToUInt32(KeyDelay.Value), 0, 0);
+        }
+
+        /// <summary>
+        /// The Windows defaults, speed 31 and delay 1, to the sliders and to Windows.
+        /// </summary>
+        private void KeySpeedDefault_Click(object sender, RoutedEventArgs e)
+        {
+            KeySpeed.Value = 31;
+            KeyDelay.Value = 1;
+            KeySpeedSet_Click(sender, e);
+        }
+
+        /// <summary>
+        /// Chooses a program for the key: its icon, file name and path show on the page, and
+        /// Record_ShortCut stores it as "X,path".
+        /// </summary>
+        private void Exe_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "Program (*.exe)|*.exe|All files (*.*)|*.*";
+            if (dialog.ShowDialog() != true) return;
+
+            Shortcut_img.Source = new FileToImageIconConverter(dialog.FileName).Icon;
+            SelectPath.Text = dialog.SafeFileName;
+            FullPath.Content = dialog.FileName;
+        }
+
+        /// <summary>
+        /// Chooses a folder for the key: the folder image, its name and path show on the page,
+        /// and Record_ShortCut stores it as "F,path".
+        /// </summary>
+        private void Folder_Click(object sender, RoutedEventArgs e)
+        {
+            string path = fpickerX.SelectFolder();
+            if (path == "") return;
+
+            Shortcut_img.Source = Shortcut_Folder_img;
+            SelectPath.Text = new DirectoryInfo(path).Name;
+            FullPath.Content = path;
+        }
+
+        /// <summary>
+        /// Locking keeps the phrase encrypted in Lock_Password and shows one '*' a character,
+        /// which Record_SmartK stores as "E,<ciphertext>"; unlocking shows the phrase again.
+        /// </summary>
+        private void Lock_Click(object sender, RoutedEventArgs e)
+        {
+            if (TextWord.Text == "") return;
+
+            if (Lock.Foreground == Lock_Org)
+            {
+                word = TextWord.Text;
+                Lock_Password = AES.Encrypt(word, GetPasswordBytes());
+                TextWord.Text = new String('*', word.Length);
+                Lock.Foreground = Lock_Press;
+            }
+            else
+            {
+                TextWord.Text = word;
+                Lock.Foreground = Lock_Org;
+            }
+        }
+
+        /// <summary>
+        /// One entry for each on-screen key of the disable page, in the order the page shows
+        /// them, all free. Key is the System.Windows.Input.Key name the button stands for.
+        /// </summary>
+        public void InitDisableKey()
+        {
+            foreach (Button btn in ((Panel)Escape.Parent).Children)
+            {
+                Disable_Key disable_key = new Disable_Key();
+                disable_key.Name = btn.Name;
+                disable_key.Key = btn.Name.Replace("_D", "");
+                if (btn.Name == "Divid") disable_key.Key = "Divide";
+                if (btn.Name == "NumPadReturn") disable_key.Key = "Return";
+                disable_key.Visible = "Hidden";
+                DisableKey.Add(disable_key);
+            }
+        }
+
+        /// <summary>
+        /// Every on-screen key: blocks the clicked key ("Visible", grey) or frees it again.
+        /// </summary>
+        private void Escape_Click(object sender, RoutedEventArgs e)
+        {
+            Button btn = sender as Button;
+            for (int i = 0; i < DisableKey.Count; ++i)
+            {
+                if (DisableKey[i].Name == btn.Name)
+                {
+                    DisableKey[i].Visible = (DisableKey[i].Visible == "Visible") ? "Hidden" : "Visible";
+                    RefeshDisableKey(btn, i);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Turns the keyboard monitor on, after storing the page into the key, or off.
+        /// </summary>
+        private void Refresh_ON_Click(object sender, RoutedEventArgs e)
+        {
+            if (Refresh_ON.Foreground == Refresh_ON_Press)
+            {
+                actHook.Stop();
+                Refresh_ON.Foreground = Refresh_ON_Org;
+                return;
+            }
+            Record_Delay_Data();
+            Record_Sniper();
+            Record_ShortCut();
+            Record_SmartK();
+
+            F_Key_Held = new bool[12];
+            Refresh_ON.Foreground = Refresh_ON_Press;
+            actHook.Start();
+        }
+
+        /// <summary>
+        /// The number, from 0, of the F key of a hook event when that key holds actions; the key
+        /// is then swallowed. Any other key gives -1, and is swallowed when it is blocked on the
+        /// disable page. Keys are compared as Key values, because several Key names share one
+        /// (Return and Enter, Oem3 and OemTilde).
+        /// </summary>
+        private int Hook_Index(System.Windows.Forms.KeyEventArgs e)
+        {
+            Key key = KeyInterop.KeyFromVirtualKey(e.KeyValue);
+            int index = key - Key.F1;
+            if (index >= 0 && index < 12 && FunctionKey_Btn[index].F_Macro.Count != 0)
+            {
+                e.Handled = true;
+                return index;
+            }
+            for (int i = 0; i < DisableKey.Count; ++i)
+            {
+                if (DisableKey[i].Visible == "Visible" && (Key)Enum.Parse(typeof(Key), DisableKey[i].Key) == key) e.Handled = true;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// While the monitor runs, an F key that holds actions plays them, once a press.
+        /// </summary>
+        private void actHook_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        {
+            int index = Hook_Index(e);
+            if (index == -1 || F_Key_Held[index]) return;
+            F_Key_Held[index] = true;
+
+            FunctionKey fkey = FunctionKey_Btn[index];
+            String data = fkey.F_Macro[0].action[0];
+            switch (fkey.Page_str)
+            {
+                case "MacroKey":
+                    List<ActionList> steps = new List<ActionList>(fkey.F_Macro);
+                    new Thread(() => Play_Macro(steps)) { IsBackground = true }.Start();
+                    break;
+                case "SniperKey":
+                    SystemParametersInfo(113, 0, Sniper_Speed(index, "SniperD"), 0);
+                    break;
+                case "ShortCut":
+                    // A program or a folder: the shell starts the one and opens the other, off
+                    // the hook's thread, which must answer Windows at once.
+                    new Thread(() =>
+                    {
+                        try
+                        {
+                            Process.Start(data.Remove(0, 2));
+                        }
+                        catch (System.ComponentModel.Win32Exception)
+                        {
+                        }
+                    }) { IsBackground = true }.Start();
+                    break;
+                case "SmartK":
+                    String text = (data.IndexOf("E,", 0) == 0) ? AES.Decrypt(data.Remove(0, 2), GetPasswordBytes()) : data.Remove(0, 2);
+                    // SendKeys reads + ^ % ~ ( ) { } [ ] as commands, so each is sent in braces.
+                    text = System.Text.RegularExpressions.Regex.Replace(text, "[+^%~(){}\\[\\]]", "{$0}");
+                    new Thread(() => System.Windows.Forms.SendKeys.SendWait(text)) { IsBackground = true }.Start();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The release of a sniper key puts its default speed back.
+        /// </summary>
+        private void actHook_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+        {
+            int index = Hook_Index(e);
+            if (index == -1) return;
+            F_Key_Held[index] = false;
+            if (FunctionKey_Btn[index].Page_str == "SniperKey")
+            {
+                SystemParametersInfo(113, 0, Sniper_Speed(index, "SniperU"), 0);
+            }
+        }
+
+        /// <summary>
+        /// The pointer speed stored under type ("SniperD" or "SniperU") for key index.
+        /// </summary>
+        private uint Sniper_Speed(int index, String type)
+        {
+            uint speed = 10;
+            foreach (ActionList step in FunctionKey_Btn[index].F_Macro)
+            {
+                if (step.type[0] == type) speed = Convert.ToUInt32(step.action[0]);
+            }
+            return speed;
+        }
+
+        /// <summary>
+        /// Plays a macro's steps in order, off the UI thread: KBD and KBU press and release the key
+        /// named before the comma, Mouse moves the pointer to x,y, and Delay waits its ms.
+        /// </summary>
+        private void Play_Macro(List<ActionList> steps)
+        {
+            foreach (ActionList step in steps)
+            {
+                String data = step.action[0];
+                switch (step.type[0])
+                {
+                    case "KBD":
+                    case "KBU":
+                        Key key = (Key)Enum.Parse(typeof(Key), data.Remove(data.IndexOf(",")));
+                        // 2 is KEYEVENTF_KEYUP.
+                        keybd_event((byte)KeyInterop.VirtualKeyFromKey(key), 0, (uint)((step.type[0] == "KBU") ? 2 : 0), UIntPtr.Zero);
+                        break;
+                    case "Mouse":
+                        String[] xy = data.Replace("x=", "").Split(new String[] { ",y=" }, StringSplitOptions.None);
+                        SetCursorPos(Convert.ToInt32(xy[0]), Convert.ToInt32(xy[1]));
+                        break;
+                    case "Delay":
+                        int ms;
+                        if (int.TryParse(data, out ms)) Thread.Sleep(ms);
+                        break;
+                }
+            }
         }
     }
 }

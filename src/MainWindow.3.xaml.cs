@@ -21,7 +21,7 @@ namespace SmartKey {
     /// <summary>
     /// MainWindow
     /// </summary>
-    public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class MainWindow : System.Windows.Window {
         public void LoadOK_Set()
         {
             string Section, tmp_str;
@@ -191,6 +191,7 @@ namespace SmartKey {
             Load_ask_btn.Visibility = Visibility.Visible;
             // Cleared first so that repeated clicks do not append the same paths again.
             load_path_list.Clear();
+            LoadPanelV.Items.Clear();
             int i;
             int n_path_num = 0;
             string str_path_num = n_path_num.ToString();
@@ -341,7 +342,7 @@ namespace SmartKey {
                                 }
                                 if (tmp_str1.Length >= 1)
                                 {
-                                    actionresult7 = actionresult7.Replace(tmp_str1, "");
+                                    actionresult7 = actionresult7.Remove(0, ad);
                                 }
                                 actionresult7 = actionresult7.Trim();
                                 actionresult7 = actionresult7.Replace(",y=", "");
@@ -976,6 +977,121 @@ namespace SmartKey {
             Image img1 = sender as Image;
             MessageBox.Show(img1.Tag.ToString());
             Insert_Item(img1.Tag.ToString());
+        }
+
+        [DllImport("kernel32", CharSet = CharSet.Unicode)]
+        private static extern int GetPrivateProfileString(string section, string key, string def, System.Text.StringBuilder retVal, int size, string filePath);
+
+        [DllImport("kernel32", CharSet = CharSet.Unicode)]
+        private static extern bool WritePrivateProfileString(string section, string key, string val, string filePath);
+
+        /// <summary>
+        /// The value of key in section of an INI file, or "" when the file, section or key is
+        /// missing.
+        /// </summary>
+        public string PopValue(string section, string key, string file)
+        {
+            System.Text.StringBuilder value = new System.Text.StringBuilder(8192);
+            GetPrivateProfileString(section, key, "", value, value.Capacity, file);
+            return value.ToString();
+        }
+
+        /// <summary>
+        /// Adds one row showing desp to the load list.
+        /// </summary>
+        public void SetLoadListBox(string id, string desp)
+        {
+            List_Item_Element element = new List_Item_Element();
+            element.Item_Desp = desp;
+            LoadPanelV.Items.Add(element);
+        }
+
+        /// <summary>
+        /// Asks the question in text with the warning icon and OK and Cancel; true on OK.
+        /// </summary>
+        public bool CusMsgBox(string text, IconType icon, BtnType btn, string ok_text, string cancel_text, string def_btn)
+        {
+            return MessageBox.Show(this, text, Title, MessageBoxButton.OKCancel, MessageBoxImage.Warning) == MessageBoxResult.OK;
+        }
+
+        /// <summary>
+        /// Stores the page into the key, then writes all twelve keys and the disable page to the
+        /// chosen .ini file in the sections and keys LoadOK_Set reads, and lists the file once
+        /// in the recent list of G.ini.
+        /// </summary>
+        private void Save_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            string Section, type, action, recent, count;
+            int n;
+
+            Record_Delay_Data();
+            Record_Sniper();
+            Record_ShortCut();
+            Record_SmartK();
+
+            Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog();
+            dialog.Filter = "Settings (*.ini)|*.ini";
+            dialog.DefaultExt = ".ini";
+            if (dialog.ShowDialog() != true) return;
+            string fullpath = dialog.FileName;
+
+            for (int i = 0; i < 12; i++)
+            {
+                Section = string.Format("F{0}", i);
+                WritePrivateProfileString(Section, "Page", FunctionKey_Btn[i].Page_str, fullpath);
+                WritePrivateProfileString(Section, "Count", FunctionKey_Btn[i].F_Macro.Count.ToString(), fullpath);
+                for (int j = 0; j < FunctionKey_Btn[i].F_Macro.Count; j++)
+                {
+                    type = FunctionKey_Btn[i].F_Macro[j].type[0];
+                    action = FunctionKey_Btn[i].F_Macro[j].action[0];
+                    // LoadOK_Set adds the ",▼" or ",▲" of a key step back.
+                    if (type == "KBD" || type == "KBU")
+                    {
+                        action = action.Remove(action.IndexOf(","));
+                    }
+                    WritePrivateProfileString(Section, string.Format("{0}_Type", j), type, fullpath);
+                    WritePrivateProfileString(Section, string.Format("{0}_Action", j), action, fullpath);
+                }
+            }
+
+            WritePrivateProfileString("DisablePage", "DisableCount", DisableKey.Count.ToString(), fullpath);
+            for (int i = 0; i < DisableKey.Count; i++)
+            {
+                WritePrivateProfileString("DisablePage", string.Format("{0}_Name", i), DisableKey[i].Name, fullpath);
+                WritePrivateProfileString("DisablePage", string.Format("{0}_Key", i), DisableKey[i].Key, fullpath);
+                WritePrivateProfileString("DisablePage", string.Format("{0}_Visible", i), DisableKey[i].Visible, fullpath);
+            }
+
+            recent = CurrentPath + "G.ini";
+            count = PopValue("Path", "Count", recent);
+            n = (count == "") ? 0 : Convert.ToInt32(count);
+            for (int i = 0; i < n; i++)
+            {
+                if (PopValue("Path", i.ToString(), recent) == fullpath) return;
+            }
+            WritePrivateProfileString("Path", n.ToString(), fullpath, recent);
+            WritePrivateProfileString("Path", "Count", (n + 1).ToString(), recent);
+        }
+
+        /// <summary>
+        /// Loads the file chosen in the load list and closes the load panels. LoadOK_Set shows
+        /// the monitor off, so it is stopped too.
+        /// </summary>
+        private void LoadOK_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (Exe_Macro_file != "")
+            {
+                LoadOK_Set();
+                actHook.Stop();
+            }
+            LoadCancel_Click(sender, e);
+        }
+
+        private void LoadCancel_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            Gridfun1.Visibility = Visibility.Hidden;
+            Gridfun2.Visibility = Visibility.Hidden;
+            Load_ask_btn.Visibility = Visibility.Hidden;
         }
 
     }

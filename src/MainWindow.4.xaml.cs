@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
@@ -158,6 +160,8 @@ namespace SmartKey
             //윈도우
             NameOfWindow = this;
             Name = "NameOfWindow";
+            // FindName looks names up here: the disable page finds its keys by name.
+            NameScope.SetNameScope(this, new NameScope());
             MouseLeftButtonDown += Window_MouseLeftButtonDown_1;
             KeyDown += Window_KeyDown;
             KeyUp += Window_KeyUp;
@@ -276,6 +280,7 @@ namespace SmartKey
             Rec_Clear.PreviewMouseLeftButtonDown += Rec_Clear_PreviewMouseLeftButtonDown;
             Rec_Clear.PreviewMouseLeftButtonUp += Rec_Clear_PreviewMouseLeftButtonUp;
             testList = new ListView { Name = "testList" };
+            testList.ItemTemplate = Step_Template();
 
             StackPanel recordPanel = new StackPanel();
             recordPanel.Children.Add(Rec_Keyboard);
@@ -312,6 +317,10 @@ namespace SmartKey
             sliderUp = new Slider { Name = "sliderUp" };
             sliderUp.ValueChanged += sliderUp_ValueChanged;
             DefaultSpeedSet = MakeButton("DefaultSpeedSet", DefaultSpeedSet_Click);
+            sliderDown.Minimum = 1;
+            sliderDown.Maximum = 20;
+            sliderUp.Minimum = 1;
+            sliderUp.Maximum = 20;
 
             StackPanel mouseSpeedPanel = new StackPanel();
             mouseSpeedPanel.Children.Add(MouseSniperModeLabel);
@@ -336,6 +345,15 @@ namespace SmartKey
             KeyS = new Label { Name = "KeyS" };
             KeySpeedSet = MakeButton("KeySpeedSet", KeySpeedSet_Click);
             KeySpeedDefault = MakeButton("KeySpeedDefault", KeySpeedDefault_Click);
+            KeyDelay.Maximum = 3;
+            KeySpeed.Maximum = 31;
+            // Start values, set once every label that shows them is made. The pointer sliders start
+            // at 10, which Record_Sniper takes as no sniper setting; the keyboard sliders at the
+            // Windows defaults.
+            sliderDown.Value = 10;
+            sliderUp.Value = 10;
+            KeyDelay.Value = 1;
+            KeySpeed.Value = 31;
 
             StackPanel keySpeedPanel = new StackPanel();
             keySpeedPanel.Children.Add(KeyDlab_text);
@@ -353,6 +371,8 @@ namespace SmartKey
             Shortcut_img = new Image { Name = "Shortcut_img" };
             SelectPath = new TextBox { Name = "SelectPath" };
             FullPath = new Label { Name = "FullPath" };
+            // Record_ShortCut reads the content as text on every key change.
+            FullPath.Content = "";
             Folder_Icon = MakeButton("Folder_Icon", Folder_Click);
             Exe = MakeButton("Exe", Exe_Click);
 
@@ -382,6 +402,7 @@ namespace SmartKey
             Gridfun2 = new Grid { Name = "Gridfun2" };
             LoadTitle = new Label { Name = "LoadTitle" };
             LoadPanelV = new ListBox { Name = "LoadPanelV" };
+            LoadPanelV.DisplayMemberPath = "Item_Desp";
             LoadPanelV.SelectionChanged += LoadPanelV_SelectionChanged;
             LoadOK = MakeButton("LoadOK", LoadOK_Click);
             LoadCancel = MakeButton("LoadCancel", LoadCancel_Click);
@@ -507,6 +528,8 @@ namespace SmartKey
                 Multiply, NumPad9, NumPad6, NumPad3, Decimal, Subtract, Add, NumPadReturn
             })
                 keyboard.Children.Add(key);
+            foreach (Button key in keyboard.Children)
+                RegisterName(key.Name, key);
 
             //배치
             title_bar.Background = win_back;
@@ -546,6 +569,136 @@ namespace SmartKey
 
             Main_Board.Child = grid;
             Content = Main_Board;
+        }
+
+        /// <summary>
+        /// The view of one testList row, a KBBtnStyle_Sel: four slots side by side, each showing
+        /// the key, delay or pointer view that its _K, _T or _M value makes visible, and after
+        /// each the arrow of its Arrow value. Every element carries its slot's tag (the index of
+        /// its step in the key's actions) and tip, and the click handler of its name.
+        /// </summary>
+        private DataTemplate Step_Template()
+        {
+            MouseButtonEventHandler[][] down =
+            {
+                new MouseButtonEventHandler[] { R0_K_MouseLeftButtonDown, Imageg0_K_MouseLeftButtonDown, Label0_K_MouseLeftButtonDown,
+                    R0_T_MouseLeftButtonDown, Image0_T_MouseLeftButtonDown, Text0_T_MouseLeftButtonDown, Label0_T_MouseLeftButtonDown,
+                    R0_M_MouseLeftButtonDown, Image0_M_MouseLeftButtonDown, Label0_X_MouseLeftButtonDown, Label0_Y_MouseLeftButtonDown,
+                    arrow_0_MouseLeftButtonDown },
+                new MouseButtonEventHandler[] { R1_K_MouseLeftButtonDown, Imageg1_K_MouseLeftButtonDown, Label1_K_MouseLeftButtonDown,
+                    R1_T_MouseLeftButtonDown, Image1_T_MouseLeftButtonDown, Text1_T_MouseLeftButtonDown, Label1_T_MouseLeftButtonDown,
+                    R1_M_MouseLeftButtonDown, Image1_M_MouseLeftButtonDown, Label1_X_MouseLeftButtonDown, Label1_Y_MouseLeftButtonDown,
+                    arrow_1_MouseLeftButtonDown },
+                new MouseButtonEventHandler[] { R2_K_MouseLeftButtonDown, Image2_K_MouseLeftButtonDown, Label2_K_MouseLeftButtonDown,
+                    R2_T_MouseLeftButtonDown, Image2_T_MouseLeftButtonDown, Text2_T_MouseLeftButtonDown, Label2_T_MouseLeftButtonDown,
+                    R2_M_MouseLeftButtonDown, Image2_M_MouseLeftButtonDown, Label2_X_MouseLeftButtonDown, Label2_Y_MouseLeftButtonDown,
+                    arrow_2_MouseLeftButtonDown },
+                new MouseButtonEventHandler[] { R3_K_MouseLeftButtonDown, Image3_K_MouseLeftButtonDown, Label3_K_MouseLeftButtonDown,
+                    R3_T_MouseLeftButtonDown, Image3_T_MouseLeftButtonDown, Text3_T_MouseLeftButtonDown, Label3_T_MouseLeftButtonDown,
+                    R3_M_MouseLeftButtonDown, Image3_M_MouseLeftButtonDown, Label3_X_MouseLeftButtonDown, Label3_Y_MouseLeftButtonDown,
+                    arrow_3_MouseLeftButtonDown }
+            };
+            KeyEventHandler[] text_key = { Text0_T_KeyDown, Text1_T_KeyDown, Text2_T_KeyDown, Text3_T_KeyDown };
+            RoutedEventHandler[] text_lost = { Text0_T_LostFocus, Text1_T_LostFocus, Text2_T_LostFocus, Text3_T_LostFocus };
+            RoutedEventHandler[] text_got = { Text0_T_GotFocus, Text1_T_GotFocus, Text2_T_GotFocus, Text3_T_GotFocus };
+            string[] key_image = { "Imageg0_K", "Imageg1_K", "Image2_K", "Image3_K" };
+
+            FrameworkElementFactory row = new FrameworkElementFactory(typeof(StackPanel));
+            row.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            for (int n = 0; n < 4; n++)
+            {
+                FrameworkElementFactory slot = new FrameworkElementFactory(typeof(Grid));
+                slot.SetValue(WidthProperty, 110.0);
+                slot.SetValue(HeightProperty, 36.0);
+
+                //키
+                FrameworkElementFactory key_view = Step_View(n, "K", down[n][0], key_image[n], "KB_IMG", down[n][1]);
+                key_view.AppendChild(Step_Label(n, "Label" + n + "_K", "KBBtnStyle" + n + "_KB", down[n][2], VerticalAlignment.Center));
+                slot.AppendChild(key_view);
+
+                //시간
+                FrameworkElementFactory time_view = Step_View(n, "T", down[n][3], "Image" + n + "_T", "TI_IMG", down[n][4]);
+                FrameworkElementFactory text = Step_Element(typeof(TextBox), "Text" + n + "_T", n, down[n][5]);
+                text.SetBinding(TextBox.TextProperty, new Binding("KBBtnStyle" + n + "_Time") { Mode = BindingMode.TwoWay });
+                text.SetBinding(VisibilityProperty, new Binding("KBBtnStyle" + n + "_Time_Enable"));
+                text.SetValue(MarginProperty, new Thickness(28, 6, 6, 6));
+                text.AddHandler(KeyDownEvent, text_key[n]);
+                text.AddHandler(LostFocusEvent, text_lost[n]);
+                text.AddHandler(GotFocusEvent, text_got[n]);
+                time_view.AppendChild(text);
+                FrameworkElementFactory time_label = Step_Label(n, "Label" + n + "_T", "KBBtnStyle" + n + "_Time", down[n][6], VerticalAlignment.Center);
+                time_label.SetBinding(VisibilityProperty, new Binding("KBBtnStyle" + n + "_TL"));
+                time_view.AppendChild(time_label);
+                slot.AppendChild(time_view);
+
+                //마우스
+                FrameworkElementFactory mouse_view = Step_View(n, "M", down[n][7], "Image" + n + "_M", "MS_IMG", down[n][8]);
+                mouse_view.AppendChild(Step_Label(n, "Label" + n + "_X", "KBBtnStyle" + n + "_X", down[n][9], VerticalAlignment.Top));
+                mouse_view.AppendChild(Step_Label(n, "Label" + n + "_Y", "KBBtnStyle" + n + "_Y", down[n][10], VerticalAlignment.Bottom));
+                slot.AppendChild(mouse_view);
+                row.AppendChild(slot);
+
+                FrameworkElementFactory arrow = Step_Element(typeof(Image), "arrow_" + n, n, down[n][11]);
+                arrow.SetBinding(VisibilityProperty, new Binding("Arrow" + n));
+                arrow.SetValue(WidthProperty, 12.0);
+                row.AppendChild(arrow);
+            }
+
+            DataTemplate template = new DataTemplate(typeof(KBBtnStyle_Sel));
+            template.VisualTree = row;
+            return template;
+        }
+
+        /// <summary>
+        /// An element of slot n with its name, tag, tip and click handler.
+        /// </summary>
+        private static FrameworkElementFactory Step_Element(System.Type type, string name, int n, MouseButtonEventHandler down)
+        {
+            FrameworkElementFactory element = new FrameworkElementFactory(type, name);
+            element.SetBinding(TagProperty, new Binding("tag" + n));
+            element.SetBinding(ToolTipProperty, new Binding("tip" + n));
+            element.AddHandler(MouseLeftButtonDownEvent, down);
+            return element;
+        }
+
+        /// <summary>
+        /// The key ("K"), delay ("T") or pointer ("M") view of slot n: shown by its
+        /// KBBtnStyle{n}_{kind} value, a framed rectangle with the theme's image on the left.
+        /// </summary>
+        private static FrameworkElementFactory Step_View(int n, string kind, MouseButtonEventHandler rect_down,
+                                                         string image_name, string image_path, MouseButtonEventHandler image_down)
+        {
+            FrameworkElementFactory view = new FrameworkElementFactory(typeof(Grid));
+            view.SetBinding(VisibilityProperty, new Binding("KBBtnStyle" + n + "_" + kind));
+
+            FrameworkElementFactory rect = Step_Element(typeof(Rectangle), "R" + n + "_" + kind, n, rect_down);
+            rect.SetValue(Shape.FillProperty, Brushes.WhiteSmoke);
+            rect.SetValue(Shape.StrokeProperty, Brushes.Gray);
+            rect.SetValue(Rectangle.RadiusXProperty, 3.0);
+            rect.SetValue(Rectangle.RadiusYProperty, 3.0);
+            view.AppendChild(rect);
+
+            FrameworkElementFactory image = Step_Element(typeof(Image), image_name, n, image_down);
+            image.SetBinding(Image.SourceProperty, new Binding(image_path));
+            image.SetValue(WidthProperty, 22.0);
+            image.SetValue(HeightProperty, 22.0);
+            image.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Left);
+            image.SetValue(MarginProperty, new Thickness(4, 0, 0, 0));
+            view.AppendChild(image);
+            return view;
+        }
+
+        /// <summary>
+        /// A label of slot n showing the row's value at path, right of the image.
+        /// </summary>
+        private static FrameworkElementFactory Step_Label(int n, string name, string path, MouseButtonEventHandler down, VerticalAlignment align)
+        {
+            FrameworkElementFactory label = Step_Element(typeof(Label), name, n, down);
+            label.SetBinding(ContentProperty, new Binding(path));
+            label.SetValue(PaddingProperty, new Thickness(0));
+            label.SetValue(MarginProperty, new Thickness(30, 1, 2, 1));
+            label.SetValue(VerticalAlignmentProperty, align);
+            return label;
         }
         #endregion
     }

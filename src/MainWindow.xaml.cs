@@ -133,14 +133,14 @@ namespace SmartKey
                         // Shortcut actions carry a two-character kind prefix written by
                         // Record_ShortCut. "X," is a program, whose icon is read from the file,
                         // and "F," is a folder, which gets the fixed folder image.
-                        if (data.IndexOf("X,", 0) != -1)
+                        if (data.IndexOf("X,", 0) == 0)
                         {
                             data = data.Remove(0, 2);
                             FileToImageIconConverter Iconcvt = new FileToImageIconConverter(data);
                             ImageSource IconImage = Iconcvt.Icon;
                             Shortcut_img.Source = IconImage;
                         }
-                        if (data.IndexOf("F,", 0) != -1)
+                        if (data.IndexOf("F,", 0) == 0)
                         {
                             Shortcut_img.Source = Shortcut_Folder_img;
                             data = data.Remove(0, 2);
@@ -172,7 +172,7 @@ namespace SmartKey
                         // "E," marks a phrase kept encrypted. The ciphertext stays in
                         // Lock_Password so it can be saved again unchanged, word gets the
                         // plaintext, and the box shows one '*' per plaintext character.
-                        if (data.IndexOf("E,", 0) != -1)
+                        if (data.IndexOf("E,", 0) == 0)
                         {
                             data = data.Remove(0, 2);
                             
@@ -1283,6 +1283,260 @@ namespace SmartKey
                 SetItem(1, 0, 0, 0, str, "", "", "", "", "", "", "", str, "", "", "", "Hidden", "Hidden", "Hidden", "Hidden");
                 list_item_count++;
             }
+        }
+        #endregion
+
+        #region -> FunctionKey_Select(int current)
+        /// <summary>
+        /// Chooses key current, counted from 1, for F1_Click to F12_Click. The page is first
+        /// stored into the key being left; when that leaves Current_Function as it was (the key
+        /// was already chosen, or the monitor is on), nothing else changes. Otherwise the key is
+        /// marked selected and the page is filled from its actions.
+        /// </summary>
+        public void FunctionKey_Select(int current)
+        {
+            //------------------------------------------------------------------
+            //- FunctionKey_Select(int current)
+            //------------------------------------------------------------------
+            int formal = Current_Function;
+            SaveCurrentFunction(Current_Function, current);
+            if (Current_Function == formal) return;
+
+            ImageBrush[] selected = { F1R_F, F2R_F, F3R_F, F4R_F, F5R_F, F6R_F, F7R_F, F8R_F, F9R_F, F10R_F, F11R_F, F12R_F };
+            F_Key_Status[current - 1] = 1;
+            Function_Keys()[current - 1].Background = selected[current - 1];
+            LoadFunction(current - 1);
+            SetMarcoEnable();
+        }
+        #endregion
+
+        private void F1_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(1); }
+        private void F2_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(2); }
+        private void F3_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(3); }
+        private void F4_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(4); }
+        private void F5_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(5); }
+        private void F6_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(6); }
+        private void F7_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(7); }
+        private void F8_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(8); }
+        private void F9_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(9); }
+        private void F10_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(10); }
+        private void F11_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(11); }
+        private void F12_Click(object sender, RoutedEventArgs e) { FunctionKey_Select(12); }
+
+        #region -> Function_Keys()
+        /// <summary>
+        /// The twelve key buttons, F1 at index 0.
+        /// </summary>
+        public Button[] Function_Keys()
+        {
+            return new Button[] { F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12 };
+        }
+        #endregion
+
+        #region -> Clear_F1_F12()
+        public void Clear_F1_F12()
+        {
+            //------------------------------------------------------------------
+            //- Clear_F1_F12()
+            //------------------------------------------------------------------
+            for (int i = 0; i < 12; i++)
+            {
+                Recovery_Formal(i);
+            }
+        }
+        #endregion
+
+        #region -> Recovery_Formal(int index)
+        /// <summary>
+        /// Key index, counted from 0, shows its unselected image again.
+        /// </summary>
+        public void Recovery_Formal(int index)
+        {
+            //------------------------------------------------------------------
+            //- Recovery_Formal(int index)
+            //------------------------------------------------------------------
+            ImageBrush[] formal = { F1R_B, F2R_B, F3R_B, F4R_B, F5R_B, F6R_B, F7R_B, F8R_B, F9R_B, F10R_B, F11R_B, F12R_B };
+            Function_Keys()[index].Background = formal[index];
+        }
+        #endregion
+
+        #region -> Enable_F1_F12()
+        public void Enable_F1_F12()
+        {
+            foreach (Button key in Function_Keys()) key.IsEnabled = true;
+        }
+        #endregion
+
+        #region -> Disable_F1_F12()
+        public void Disable_F1_F12()
+        {
+            foreach (Button key in Function_Keys()) key.IsEnabled = false;
+        }
+        #endregion
+
+        #region -> Rec_Keyboard_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Turns key recording on and off.
+        /// </summary>
+        private void Rec_Keyboard_Click(object sender, RoutedEventArgs e)
+        {
+            if (Keyboard_Capture == 0)
+            {
+                Keyboard_Capture = 1;
+                Rec_Keyboard.Foreground = Rec_Key_Img_Press;
+            }
+            else
+            {
+                Keyboard_Capture = 0;
+                Rec_Keyboard.Foreground = Rec_Key_Img_Org;
+            }
+        }
+        #endregion
+
+        #region -> Record_Key_Event(int key_status, KeyEventArgs e)
+        /// <summary>
+        /// While keys are recorded for a chosen key, the pressed key's name with ",▼" (key_status
+        /// 0, down) or ",▲" (1, up) becomes a step. Keys typed into a delay box are not steps.
+        /// </summary>
+        public void Record_Key_Event(int key_status, KeyEventArgs e)
+        {
+            //------------------------------------------------------------------
+            //- Record_Key_Event(int key_status, KeyEventArgs e)
+            //------------------------------------------------------------------
+            if (Keyboard_Capture == 0 || Current_Function == 0 || e.OriginalSource is TextBox) return;
+
+            Key key = (e.Key == Key.System) ? e.SystemKey : e.Key;
+            String str = key.ToString() + ((key_status == 0) ? ",▼" : ",▲");
+            Record_Keyboard(key_status, str);
+            Add_ListItem_Keyboard(str);
+        }
+        #endregion
+
+        private void Window_KeyDown(object sender, KeyEventArgs e) { Record_Key_Event(0, e); }
+        private void Window_KeyUp(object sender, KeyEventArgs e) { Record_Key_Event(1, e); }
+
+        #region -> Rec_Mouse_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        /// <summary>
+        /// Pressing the mouse button starts a pointer position: the mouse is held by the button
+        /// and shows the theme's cursor until it is released where the position is wanted.
+        /// </summary>
+        private void Rec_Mouse_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            Rec_Mouse.Foreground = Rec_Mouse_Img_Press;
+            Rec_Mouse.CaptureMouse();
+            Mouse.OverrideCursor = new Cursor(cur_path);
+            MouseBtnMV(sender, e);
+            e.Handled = true;
+        }
+        #endregion
+
+        #region -> MouseBtnMV(object sender, MouseEventArgs e)
+        /// <summary>
+        /// Keeps x_str and y_str at the pointer's position on the screen while the button is held.
+        /// </summary>
+        private void MouseBtnMV(object sender, MouseEventArgs e)
+        {
+            if (Rec_Mouse.Foreground != Rec_Mouse_Img_Press) return;
+
+            System.Windows.Point point = Rec_Mouse.PointToScreen(e.GetPosition(Rec_Mouse));
+            x_str = Convert.ToString((int)point.X);
+            y_str = Convert.ToString((int)point.Y);
+        }
+        #endregion
+
+        #region -> MouseLUp(object sender, MouseButtonEventArgs e)
+        /// <summary>
+        /// Releasing the button records the position as a step and gives the mouse back.
+        /// </summary>
+        private void MouseLUp(object sender, MouseButtonEventArgs e)
+        {
+            if (Rec_Mouse.Foreground != Rec_Mouse_Img_Press) return;
+
+            Record_Mouse();
+            Add_ListItem_Mouse(x_str, y_str);
+
+            Rec_Mouse.ReleaseMouseCapture();
+            Mouse.OverrideCursor = null;
+            Rec_Mouse.Foreground = Rec_Mouse_Img_Org;
+            e.Handled = true;
+        }
+        #endregion
+
+        // The position is followed by the preview handlers above; a move without the button held,
+        // and the pointer entering or leaving the button, need nothing more.
+        private void MouseBtnNMV(object sender, MouseEventArgs e) { }
+        private void Rec_Mouse_MouseEnter(object sender, MouseEventArgs e) { }
+        private void Rec_Mouse_MouseLeave(object sender, MouseEventArgs e) { }
+
+        #region -> Rec_Time_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// With no delay open, adds an empty delay step and opens its box for the value, which
+        /// Enter commits (Text0_T_KeyDown to Text3_T_KeyDown). With one open, commits it.
+        /// </summary>
+        private void Rec_Time_Click(object sender, RoutedEventArgs e)
+        {
+            if (Rec_Time_flag != 1)
+            {
+                Add_ListItem_Delay("");
+                Enable_Edit(testList.Items.Count - 1, Current_Edit_Btn);
+                Rec_Time.Foreground = Rec_Time_Img_Press;
+                Rec_Time_flag = 1;
+                text_down_flag = 0;
+                return;
+            }
+            Record_Delay_Data();
+            if (Rec_Time_flag == 2)
+            {
+                Rec_Time.Foreground = Rec_Time_Img_Org;
+                Rec_Time_flag = 0;
+            }
+        }
+        #endregion
+
+        #region -> Rec_Clear_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Empties the key's actions and the list of steps; a delay left open is dropped with them.
+        /// </summary>
+        private void Rec_Clear_Click(object sender, RoutedEventArgs e)
+        {
+            FunctionKey_Btn[Current_Function - 1].F_Macro.Clear();
+            testList.Items.Clear();
+            list_item_count = 0;
+            Rec_Time_flag = 0;
+            Rec_Time.Foreground = Rec_Time_Img_Org;
+        }
+        #endregion
+
+        private void Rec_Clear_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            Rec_Clear.Foreground = Rec_Clear_Img_Press;
+        }
+
+        private void Rec_Clear_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            Rec_Clear.Foreground = Rec_Clear_Img_Org;
+        }
+
+        #region -> GetPasswordBytes()
+        /// <summary>
+        /// The fixed key of the phrase encryption: the SHA-256 hash of the program's key text,
+        /// 32 bytes for AES-256.
+        /// </summary>
+        public byte[] GetPasswordBytes()
+        {
+            using (SHA256 sha = SHA256.Create())
+            {
+                return sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes("SmartKey phrase key"));
+            }
+        }
+        #endregion
+
+        #region -> ReverseString(string str)
+        public string ReverseString(string str)
+        {
+            char[] chars = str.ToCharArray();
+            Array.Reverse(chars);
+            return new string(chars);
         }
         #endregion
     }
