@@ -62,6 +62,14 @@ namespace SmartKey {
             }
             Current_Function = 0;
             list_item_count = 0;
+            // The page starts empty, as it does when SaveCurrentFunction changes keys.
+            testList.Items.Clear();
+            Keyboard_Capture = 0;
+            DefaultSpeedSet_Click(null, null);
+            SelectPath.Text = "";
+            FullPath.Content = "";
+            Shortcut_img.Source = null;
+            TextWord.Text = "";
             MarcoKey.IsEnabled = false;
             PageSelect(1);
             SetMarcoEnable();
@@ -276,6 +284,7 @@ namespace SmartKey {
                         for (; i >= 0; i--)
                         {
                             tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0].ToString();
+                            if (tmp_str1 != "KBD") continue;
                             tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0].ToString();
                             x = tmp_str2.IndexOf(",");
                             tmp_str2 = tmp_str2.Remove(x);
@@ -299,6 +308,7 @@ namespace SmartKey {
                         for (; i < FunctionKey_Btn[Current_Function - 1].F_Macro.Count; i++)
                         {
                             tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0].ToString();
+                            if (tmp_str1 != "KBU") continue;
                             tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0].ToString();
                             x = tmp_str2.IndexOf(",");
                             tmp_str2 = tmp_str2.Remove(x);
