@@ -441,7 +441,7 @@ namespace SmartKey
         /// </summary>
         public string GetMultiLangStr(int id, string def)
         {
-            XmlTextReader Reader;
+            XmlTextReader Reader = null;
             
             String str = null;
             try
@@ -475,6 +475,7 @@ namespace SmartKey
             }
             catch
             {
+                if (Reader != null) Reader.Close();
                 if (def != null) str = def;
                 else Environment.Exit(1);
             }
@@ -679,7 +680,7 @@ namespace SmartKey
                             break;
                     }
                 }
-                catch (Exception) { Button_Click0(null, null); Button_Click_5(null, null); }
+                catch (Exception) { reg.Close(); Button_Click0(null, null); Button_Click_5(null, null); }
             }
             else { Button_Click0(null, null); Button_Click_5(null, null); }
         }   
@@ -742,7 +743,7 @@ namespace SmartKey
         {
             _UIRes.themeName = "Green";
             KB_IMG_temp = "Images/B 22x22 Keyboard G.png";
-            TI_IMG_temp = "Images/B 22x22 Time Ｇ.png";
+            TI_IMG_temp = "Images/B 22x22 Time G.png";
             MS_IMG_temp = "Images/B 22x22 Mouse G.png";
             Rec_Key_Img_Press = Change_Skin_color("pack://application:,,,/Images/icon KEY G.png");
             Rec_Mouse_Img_Press = Change_Skin_color("pack://application:,,,/Images/icon M G.png");

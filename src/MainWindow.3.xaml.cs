@@ -176,10 +176,10 @@ namespace SmartKey {
                         g = g.Remove(xx);
                         g = ReverseString(g);
                     }
-                    if (EventElement.Item_Desp == g)
+                    // Rows are listed in load_path_list's order, so the selected row's index
+                    // tells two recent files with the same name in different folders apart.
+                    if (EventElement.Item_Desp == g && aa == LoadPanelV.SelectedIndex)
                     {
-                        // The first path whose file name matches wins, so two recent files with
-                        // the same name in different folders both select the first one.
                         Exe_Macro_file = load_path_list[aa];
                         return;
                     }

@@ -546,10 +546,10 @@ namespace SmartKey
             {
                 if (data[ln] == '*') blo++;
             }
-            // Text made only of '*' is taken as the unchanged mask that LoadFunction shows, so the
-            // stored ciphertext in Lock_Password is saved again with "E,". Any other text is saved
+            // Text made only of '*' while the lock is on is the mask that LoadFunction or Lock_Click
+            // shows, so the ciphertext in Lock_Password is saved with "E,". Any other text is saved
             // as plain text with "D,". Empty text never reaches here because of the check above.
-            if (blo == data.Length)
+            if (blo == data.Length && Lock.Foreground != Lock_Org)
             {
                 data = ("E," + Lock_Password);
             }
@@ -988,6 +988,8 @@ namespace SmartKey
                 else
                 {
                     testList.Items.Remove(testList.Items[testList.Items.Count - 1]);
+                    // The previous row's trailing arrow pointed to the removed slot 0.
+                    ((KBBtnStyle_Sel)testList.Items[testList.Items.Count - 1]).Arrow3 = "Hidden";
                 }
             }
             else
@@ -995,19 +997,29 @@ namespace SmartKey
                 styleCS = (KBBtnStyle_Sel)testList.Items[testList.Items.Count - 1];
                 // Otherwise (list_item_count + 1) % 4 is the old count's remainder and picks the
                 // slot that held the removed item. With 6 items, deleting leaves 5, 6 % 4 is 2,
-                // and slot 1's mouse view and Arrow1 are hidden.
+                // and slot 1's key, mouse and delay views and Arrow0, which points to it, are
+                // hidden, as Modify_Item shows the arrow before the slot it fills.
                 switch ((list_item_count + 1) % 4)
                 {
                     case 0:
-                        styleCS.Arrow3 = "Hidden";
+                        styleCS.Arrow2 = "Hidden";
+                        styleCS.KBBtnStyle3_K = "Hidden";
+                        styleCS.KBBtnStyle3_T = "Hidden";
+                        styleCS.KBBtnStyle3_TL = "Hidden";
                         styleCS.KBBtnStyle3_M = "Hidden";
                         break;
                     case 3:
-                        styleCS.Arrow2 = "Hidden";
+                        styleCS.Arrow1 = "Hidden";
+                        styleCS.KBBtnStyle2_K = "Hidden";
+                        styleCS.KBBtnStyle2_T = "Hidden";
+                        styleCS.KBBtnStyle2_TL = "Hidden";
                         styleCS.KBBtnStyle2_M = "Hidden";
                         break;
                     case 2:
-                        styleCS.Arrow1 = "Hidden";
+                        styleCS.Arrow0 = "Hidden";
+                        styleCS.KBBtnStyle1_K = "Hidden";
+                        styleCS.KBBtnStyle1_T = "Hidden";
+                        styleCS.KBBtnStyle1_TL = "Hidden";
                         styleCS.KBBtnStyle1_M = "Hidden";
                         break;
                     case 1:
