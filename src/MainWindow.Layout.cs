@@ -200,12 +200,12 @@ namespace SmartKey
             colorPanel.Children.Add(Col_Sel_F);
             colorPanel.Children.Add(Click_col);
             colorPanel.Children.Add(Col_Sel);
-            colorPanel.Children.Add(MakeButton(null, Button_Click0));
-            colorPanel.Children.Add(MakeButton(null, Button_Click_3));
-            colorPanel.Children.Add(MakeButton(null, Button_Click_2));
-            colorPanel.Children.Add(MakeButton(null, Button_Click_1));
-            colorPanel.Children.Add(MakeButton(null, Button_Click_5));
-            colorPanel.Children.Add(MakeButton(null, Button_Click_6));
+            colorPanel.Children.Add(MakeButton(null, Blue_Click));
+            colorPanel.Children.Add(MakeButton(null, Red_Click));
+            colorPanel.Children.Add(MakeButton(null, Orange_Click));
+            colorPanel.Children.Add(MakeButton(null, Green_Click));
+            colorPanel.Children.Add(MakeButton(null, White_Click));
+            colorPanel.Children.Add(MakeButton(null, Dark_Click));
             Grid5.Child = colorPanel;
 
             //기능키

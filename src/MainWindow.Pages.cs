@@ -647,42 +647,41 @@ namespace SmartKey
                     reg.Flush();
                     reg.Close();
                     // Registry colour to theme: 0 Blue, 1 Orange, 2 Green, 3 Red, anything else
-                    // Blue. The handler numbers do not follow the colour numbers: Button_Click_1
-                    // is Green for 2 and Button_Click_2 is Orange for 1.
+                    // Blue.
                     switch (skin_color)
                     {
                         case 0:
-                            Button_Click0(null, null);
+                            Blue_Click(null, null);
                             break;
                         case 2:
-                            Button_Click_1(null, null);
+                            Green_Click(null, null);
                             break;
                         case 1:
-                            Button_Click_2(null, null);
+                            Orange_Click(null, null);
                             break;
                         case 3:
-                            Button_Click_3(null, null);
+                            Red_Click(null, null);
                             break;
                         default:
-                            Button_Click0(null, null);
+                            Blue_Click(null, null);
                             break;
                     }
                     switch (backgroung)
                     {
                         case 0:
-                            Button_Click_5(null, null);
+                            White_Click(null, null);
                             break;
                         case 1:
-                            Button_Click_6(null, null);
+                            Dark_Click(null, null);
                             break;
                         default:
-                            Button_Click_5(null, null);
+                            White_Click(null, null);
                             break;
                     }
                 }
-                catch (Exception) { reg.Close(); Button_Click0(null, null); Button_Click_5(null, null); }
+                catch (Exception) { reg.Close(); Blue_Click(null, null); White_Click(null, null); }
             }
-            else { Button_Click0(null, null); Button_Click_5(null, null); }
+            else { Blue_Click(null, null); White_Click(null, null); }
         }   
         /// <summary>
         /// Wraps the image in a new ImageBrush on every call, so two calls with the same URI give
@@ -705,7 +704,7 @@ namespace SmartKey
         /// Blue theme. The pressed-state brushes, list images, window icon and cursor path are all
         /// replaced together. Every item in testList must be a KBBtnStyle_Sel or the cast throws.
         /// </summary>
-        private void Button_Click0(object sender, RoutedEventArgs e)
+        private void Blue_Click(object sender, RoutedEventArgs e)
         {
             _UIRes.themeName = "Blue";
             KB_IMG_temp = "Images/B 22x22 Keyboard B.png";
@@ -739,7 +738,7 @@ namespace SmartKey
             cur_path = CurrentPath + "Cur\\glass00.cur";
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void Green_Click(object sender, RoutedEventArgs e)
         {
             _UIRes.themeName = "Green";
             KB_IMG_temp = "Images/B 22x22 Keyboard G.png";
@@ -772,7 +771,7 @@ namespace SmartKey
             cur_path = CurrentPath + "Cur\\glass02.cur";
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void Orange_Click(object sender, RoutedEventArgs e)
         {
             _UIRes.themeName = "Orange";
             KB_IMG_temp = "Images/B 22x22 Keyboard O.png";
@@ -805,7 +804,7 @@ namespace SmartKey
             cur_path = CurrentPath + "Cur\\glass01.cur";
         }
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void Red_Click(object sender, RoutedEventArgs e)
         {
             _UIRes.themeName = "Red";
             KB_IMG_temp = "Images/B 22x22 Keyboard R.png";
@@ -842,7 +841,7 @@ namespace SmartKey
         /// Applies the white background brush to the colour selector and sets the grid flags to 1
         /// for Gridfun2 and 0 for Gridfun1.
         /// </summary>
-        private void Button_Click_5(object sender, RoutedEventArgs e)//白底
+        private void White_Click(object sender, RoutedEventArgs e)//白底
         {
             Col_Sel.Background=(Brush)this.FindResource("D_BG");
             Gridfun2_enable = 1;
@@ -850,9 +849,9 @@ namespace SmartKey
         }
 
         /// <summary>
-        /// The dark background: the mirror of Button_Click_5, with the grid flags the other way.
+        /// The dark background: the mirror of White_Click, with the grid flags the other way.
         /// </summary>
-        private void Button_Click_6(object sender, RoutedEventArgs e)//黑底
+        private void Dark_Click(object sender, RoutedEventArgs e)//黑底
         {
             Col_Sel.Background = (Brush)this.FindResource("B_BG");
             Gridfun1_enable = 1;
