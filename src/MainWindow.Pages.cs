@@ -514,7 +514,7 @@ namespace SmartKey
                     multiLangXml = CurrentPath + "Lang\\ind\\data.xml";
                     break;
                 case "ita":
-                    multiLangXml = CurrentPath + "Lang\\ita\\data.xml"; ;
+                    multiLangXml = CurrentPath + "Lang\\ita\\data.xml";
                     break;
                 case "jap":
                     multiLangXml = CurrentPath + "Lang\\jap\\data.xml";

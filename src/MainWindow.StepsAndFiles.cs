@@ -126,7 +126,7 @@ namespace SmartKey {
             }
 
             // Disabled-key settings come from a separate DisablePage section of the same file.
-            Section = string.Format("{0}", "DisablePage");
+            Section = "DisablePage";
             count = 0;
             try
             {
@@ -157,7 +157,7 @@ namespace SmartKey {
         {
             string gg, g;
             int xx;
-            List_Item_Element EventElement = new List_Item_Element();
+            List_Item_Element EventElement;
             if (LoadPanelV.Items.Count > 0)
             {
                 // Matches the selected entry to a stored path by comparing its display text with
@@ -256,9 +256,9 @@ namespace SmartKey {
                 // Current_Function counts keys from 1, and LoadOK_Set leaves it at 0, so it must
                 // be at least 1 before this runs. Each step keeps its type and action in element
                 // 0.
-                type1sub = FunctionKey_Btn[Current_Function - 1].F_Macro[index].type[0].ToString();
-                actionresult7= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0].ToString();
-                actionresult1= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0].ToString();
+                type1sub = FunctionKey_Btn[Current_Function - 1].F_Macro[index].type[0];
+                actionresult7= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0];
+                actionresult1= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0];
                 
                 aa = "Remove item (" + actionresult7 + ") ?";
                 boolresult = CusMsgBox(aa, IconType.WARNING, BtnType.BTN_OK_CANCEL, "OK", "Cancel", "-1");
@@ -283,9 +283,9 @@ namespace SmartKey {
                         actionresult1 = actionresult1.Remove(x);
                         for (; i >= 0; i--)
                         {
-                            tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0].ToString();
+                            tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0];
                             if (tmp_str1 != "KBD") continue;
-                            tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0].ToString();
+                            tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0];
                             x = tmp_str2.IndexOf(",");
                             tmp_str2 = tmp_str2.Remove(x);
                             if (tmp_str1 == "KBD" && actionresult1 == tmp_str2)
@@ -307,9 +307,9 @@ namespace SmartKey {
                         actionresult1 = actionresult1.Remove(x);
                         for (; i < FunctionKey_Btn[Current_Function - 1].F_Macro.Count; i++)
                         {
-                            tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0].ToString();
+                            tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0];
                             if (tmp_str1 != "KBU") continue;
-                            tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0].ToString();
+                            tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0];
                             x = tmp_str2.IndexOf(",");
                             tmp_str2 = tmp_str2.Remove(x);
                             if (tmp_str1 == "KBU" && actionresult1 == tmp_str2)
@@ -325,16 +325,16 @@ namespace SmartKey {
                     list_item_count = 0;
                     for (int k = 0; k < FunctionKey_Btn[Current_Function - 1].F_Macro.Count; k++)
                     {
-                        switch (FunctionKey_Btn[Current_Function - 1].F_Macro[k].type[0].ToString())
+                        switch (FunctionKey_Btn[Current_Function - 1].F_Macro[k].type[0])
                         {
                             case "KBU":
                             case "KBD":
-                                Add_ListItem_Keyboard(FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0].ToString());
+                                Add_ListItem_Keyboard(FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0]);
                                 break;
                             case "Mouse":
                                 tmp_str1 = "";
                                 tmp_str2 = "";
-                                actionresult7 = FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0].ToString();
+                                actionresult7 = FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0];
                                 // Mouse actions are stored as "x=<X>,y=<Y>". For "x=120,y=45":
                                 // dropping "x=" gives "120,y=45", the loop collects "120",
                                 // removing that leaves ",y=45", and removing ",y=" leaves "45".
@@ -368,7 +368,7 @@ namespace SmartKey {
                                 Add_ListItem_Mouse(tmp_str1, tmp_str2);
                                 break;
                             case "Delay":
-                                Add_ListItem_Delay(FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0].ToString());
+                                Add_ListItem_Delay(FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0]);
                                 break;
                         }
                     }

@@ -52,16 +52,16 @@ namespace SmartKey
                         // A key press is stored as two actions, down ("KBD") and up ("KBU"), and
                         // each becomes its own slot. Only the first type and action entry of each
                         // ActionList is read.
-                        if (FunctionKey_Btn[index].F_Macro[k].type[0].ToString() == "KBD" ||
-                            FunctionKey_Btn[index].F_Macro[k].type[0].ToString() == "KBU")
+                        if (FunctionKey_Btn[index].F_Macro[k].type[0] == "KBD" ||
+                            FunctionKey_Btn[index].F_Macro[k].type[0] == "KBU")
                         {
-                            Add_ListItem_Keyboard(FunctionKey_Btn[index].F_Macro[k].action[0].ToString());
+                            Add_ListItem_Keyboard(FunctionKey_Btn[index].F_Macro[k].action[0]);
                         }
-                        if (FunctionKey_Btn[index].F_Macro[k].type[0].ToString() == "Mouse")
+                        if (FunctionKey_Btn[index].F_Macro[k].type[0] == "Mouse")
                         {
                             x_t = "";
                             y_t = "";
-                            data = FunctionKey_Btn[index].F_Macro[k].action[0].ToString();
+                            data = FunctionKey_Btn[index].F_Macro[k].action[0];
                             data = data.Replace("x=", "");
 
                             int i = 0;
@@ -101,9 +101,9 @@ namespace SmartKey
 
                             Add_ListItem_Mouse(x_t, y_t);
                         }
-                        if (FunctionKey_Btn[index].F_Macro[k].type[0].ToString() == "Delay")
+                        if (FunctionKey_Btn[index].F_Macro[k].type[0] == "Delay")
                         {
-                            Add_ListItem_Delay(FunctionKey_Btn[index].F_Macro[k].action[0].ToString());
+                            Add_ListItem_Delay(FunctionKey_Btn[index].F_Macro[k].action[0]);
                         }
                     }
                     break;
@@ -111,25 +111,25 @@ namespace SmartKey
                     PageSelect(2);
                     for (int k = 0; k < FunctionKey_Btn[index].F_Macro.Count; k++)
                     {
-                        if (FunctionKey_Btn[index].F_Macro[k].type[0].ToString() == "SniperD")
+                        if (FunctionKey_Btn[index].F_Macro[k].type[0] == "SniperD")
                         {
                             // Slider values come back from the integer text written by
                             // Record_Sniper. The two entries are matched by type, so their order
                             // in F_Macro does not matter.
-                            sliderDown.Value = Convert.ToDouble(FunctionKey_Btn[index].F_Macro[k].action[0].ToString());
+                            sliderDown.Value = Convert.ToDouble(FunctionKey_Btn[index].F_Macro[k].action[0]);
                         }
-                        if (FunctionKey_Btn[index].F_Macro[k].type[0].ToString() == "SniperU")
+                        if (FunctionKey_Btn[index].F_Macro[k].type[0] == "SniperU")
                         {
-                            sliderUp.Value = Convert.ToDouble(FunctionKey_Btn[index].F_Macro[k].action[0].ToString());
+                            sliderUp.Value = Convert.ToDouble(FunctionKey_Btn[index].F_Macro[k].action[0]);
                         }
                     }
                     break;
                 case "ShortCut":
                     PageSelect(3);
                     // Shortcut and phrase keys hold a single action, so only entry 0 is read.
-                    if (FunctionKey_Btn[index].F_Macro[0].type[0].ToString() == "FullPath")
+                    if (FunctionKey_Btn[index].F_Macro[0].type[0] == "FullPath")
                     {
-                        data = FunctionKey_Btn[index].F_Macro[0].action[0].ToString();
+                        data = FunctionKey_Btn[index].F_Macro[0].action[0];
                         // Shortcut actions carry a two-character kind prefix written by
                         // Record_ShortCut. "X," is a program, whose icon is read from the file,
                         // and "F," is a folder, which gets the fixed folder image.
@@ -166,9 +166,9 @@ namespace SmartKey
                     break;
                 case "SmartK":
                     PageSelect(4);
-                    if (FunctionKey_Btn[index].F_Macro[0].type[0].ToString() == "TextWord")
+                    if (FunctionKey_Btn[index].F_Macro[0].type[0] == "TextWord")
                     {
-                        data = FunctionKey_Btn[index].F_Macro[0].action[0].ToString();
+                        data = FunctionKey_Btn[index].F_Macro[0].action[0];
                         // "E," marks a phrase kept encrypted. The ciphertext stays in
                         // Lock_Password so it can be saved again unchanged, word gets the
                         // plaintext, and the box shows one '*' per plaintext character.
@@ -369,7 +369,7 @@ namespace SmartKey
             styleCS.KBBtnStyle0_M = "Hidden";
             styleCS.KBBtnStyle0_Time_Enable = "Hidden";
 
-            styleCS.tip0 = Convert.ToString(b0_tip);
+            styleCS.tip0 = b0_tip;
             styleCS.tag0 = Convert.ToString(list_item_count);
 
             switch (b0)
@@ -406,7 +406,7 @@ namespace SmartKey
             styleCS.KBBtnStyle1_M = "Hidden";
             styleCS.KBBtnStyle1_Time_Enable = "Hidden";
 
-            styleCS.tip1 = Convert.ToString(b1_tip);
+            styleCS.tip1 = b1_tip;
             styleCS.tag1 = Convert.ToString(list_item_count + 1);
 
             switch (b1)
@@ -441,7 +441,7 @@ namespace SmartKey
             styleCS.KBBtnStyle2_M = "Hidden";
             styleCS.KBBtnStyle2_Time_Enable = "Hidden";
 
-            styleCS.tip2 = Convert.ToString(b2_tip);
+            styleCS.tip2 = b2_tip;
             styleCS.tag2 = Convert.ToString(list_item_count + 2);
 
             switch (b2)
@@ -476,7 +476,7 @@ namespace SmartKey
             styleCS.KBBtnStyle3_M = "Hidden";
             styleCS.KBBtnStyle3_Time_Enable = "Hidden";
 
-            styleCS.tip3 = Convert.ToString(b3_tip);
+            styleCS.tip3 = b3_tip;
             styleCS.tag3 = Convert.ToString(list_item_count + 3);
 
             switch (b3)
@@ -507,10 +507,9 @@ namespace SmartKey
             // add arrow
             if (testList.Items.Count > 0)
             {
-                KBBtnStyle_Sel styleCS_old = new KBBtnStyle_Sel();
                 // The row that was last until now gets its trailing arrow, so it points at the row
                 // being added.
-                styleCS_old = (KBBtnStyle_Sel)testList.Items[testList.Items.Count - 1];
+                KBBtnStyle_Sel styleCS_old = (KBBtnStyle_Sel)testList.Items[testList.Items.Count - 1];
                 styleCS_old.Arrow3 = "Visible";
                 testList.Items.Refresh();
             }
@@ -758,8 +757,7 @@ namespace SmartKey
             ActionList list = new ActionList();
             list.type.Add("Delay");
 
-            KBBtnStyle_Sel styleCS = new KBBtnStyle_Sel();
-            styleCS = (KBBtnStyle_Sel)testList.Items[item];
+            KBBtnStyle_Sel styleCS = (KBBtnStyle_Sel)testList.Items[item];
 
             // shot data
             switch (btn)
@@ -842,10 +840,9 @@ namespace SmartKey
             //------------------------------------------------------------------
             //- Modify_Item(int bx, int k_m_t, String b_x, String b_y)
             //------------------------------------------------------------------
-            KBBtnStyle_Sel styleCS = new KBBtnStyle_Sel();
-            KBBtnStyle_Sel styleCS_old = new KBBtnStyle_Sel();
+            KBBtnStyle_Sel styleCS_old;
             
-            styleCS = (KBBtnStyle_Sel)testList.Items[testList.Items.Count - 1];
+            KBBtnStyle_Sel styleCS = (KBBtnStyle_Sel)testList.Items[testList.Items.Count - 1];
             switch (bx)
             {
                 case 3:
@@ -855,7 +852,7 @@ namespace SmartKey
                         case 0:
                             styleCS.KBBtnStyle3_K = "Visible";
                             styleCS.KBBtnStyle3_KB = b_x;
-                            styleCS.tip3 = Convert.ToString(b_x);
+                            styleCS.tip3 = b_x;
                             break;
                         case 1:
                             styleCS.KBBtnStyle3_M = "Visible";
@@ -867,7 +864,7 @@ namespace SmartKey
                             styleCS.KBBtnStyle3_T = "Visible";
                             styleCS.KBBtnStyle3_TL = "Visible";
                             styleCS.KBBtnStyle3_Time = b_x;
-                            styleCS.tip3 = Convert.ToString(b_x) + " ms";
+                            styleCS.tip3 = b_x + " ms";
                             Current_Edit_Btn = 3;
                             break;
                         default:
@@ -881,7 +878,7 @@ namespace SmartKey
                         case 0:
                             styleCS.KBBtnStyle2_K = "Visible";
                             styleCS.KBBtnStyle2_KB = b_x;
-                            styleCS.tip2 = Convert.ToString(b_x);
+                            styleCS.tip2 = b_x;
                             break;
                         case 1:
                             styleCS.KBBtnStyle2_M = "Visible";
@@ -893,7 +890,7 @@ namespace SmartKey
                             styleCS.KBBtnStyle2_T = "Visible";
                             styleCS.KBBtnStyle2_TL = "Visible";
                             styleCS.KBBtnStyle2_Time = b_x;
-                            styleCS.tip2 = Convert.ToString(b_x) + " ms";
+                            styleCS.tip2 = b_x + " ms";
                             Current_Edit_Btn = 2;
                             break;
                         default:
@@ -907,7 +904,7 @@ namespace SmartKey
                         case 0:
                             styleCS.KBBtnStyle1_K = "Visible";
                             styleCS.KBBtnStyle1_KB = b_x;
-                            styleCS.tip1 = Convert.ToString(b_x);
+                            styleCS.tip1 = b_x;
                             break;
                         case 1:
                             styleCS.KBBtnStyle1_M = "Visible";
@@ -919,7 +916,7 @@ namespace SmartKey
                             styleCS.KBBtnStyle1_T = "Visible";
                             styleCS.KBBtnStyle1_TL = "Visible";
                             styleCS.KBBtnStyle1_Time = b_x;
-                            styleCS.tip1 = Convert.ToString(b_x) + " ms";
+                            styleCS.tip1 = b_x + " ms";
                             Current_Edit_Btn = 1;
                             break;
                         default:
@@ -939,7 +936,7 @@ namespace SmartKey
                         case 0:
                             styleCS.KBBtnStyle0_K = "Visible";
                             styleCS.KBBtnStyle0_KB = b_x;
-                            styleCS.tip0 = Convert.ToString(b_x);
+                            styleCS.tip0 = b_x;
                             break;
                         case 1:
                             styleCS.KBBtnStyle0_M = "Visible";
@@ -951,7 +948,7 @@ namespace SmartKey
                             styleCS.KBBtnStyle0_T = "Visible";
                             styleCS.KBBtnStyle0_TL = "Visible";
                             styleCS.KBBtnStyle0_Time = b_x;
-                            styleCS.tip0 = Convert.ToString(b_x) + " ms";
+                            styleCS.tip0 = b_x + " ms";
                             Current_Edit_Btn = 0;
                             break;
                         default:
@@ -972,7 +969,7 @@ namespace SmartKey
             //------------------------------------------------------------------
             //- Delete_ListItem_LastItem()
             //------------------------------------------------------------------
-            KBBtnStyle_Sel styleCS = new KBBtnStyle_Sel();
+            KBBtnStyle_Sel styleCS;
 
             // list_item_count is the number of filled slots. If it is a multiple of 4 after the
             // decrement, the removed item sat alone in slot 0 of the last row, so the whole row
@@ -1122,9 +1119,7 @@ namespace SmartKey
                 return;
             }
 
-            KBBtnStyle_Sel styleCS = new KBBtnStyle_Sel();
-
-            styleCS = (KBBtnStyle_Sel)testList.Items[itm];
+            KBBtnStyle_Sel styleCS = (KBBtnStyle_Sel)testList.Items[itm];
             switch (btn)
             {
                 case 0:
@@ -1161,9 +1156,7 @@ namespace SmartKey
             //------------------------------------------------------------------
             //- Enable_Edit(int itm, int btn)
             //------------------------------------------------------------------
-            KBBtnStyle_Sel styleCS = new KBBtnStyle_Sel();
-
-            styleCS = (KBBtnStyle_Sel)testList.Items[itm];
+            KBBtnStyle_Sel styleCS = (KBBtnStyle_Sel)testList.Items[itm];
             switch (btn)
             {
                 case 0:
@@ -1198,7 +1191,7 @@ namespace SmartKey
             //------------------------------------------------------------------
             //- Disable_Edit_All_Btn()
             //------------------------------------------------------------------
-            KBBtnStyle_Sel styleCS = new KBBtnStyle_Sel();
+            KBBtnStyle_Sel styleCS;
 
             for (int i = 0; i < testList.Items.Count; i++)
             {
