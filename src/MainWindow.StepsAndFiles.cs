@@ -155,32 +155,32 @@ namespace SmartKey {
         
         private void LoadPanelV_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            string gg, g;
-            int xx;
+            string stored_path, file_name;
+            int slash;
             List_Item_Element EventElement;
             if (LoadPanelV.Items.Count > 0)
             {
                 // Matches the selected entry to a stored path by comparing its display text with
                 // the file name part of each path.
                 EventElement = (List_Item_Element)LoadPanelV.SelectedItems[0];
-                for (int aa = 0; aa < load_path_list.Count(); aa++)
+                for (int i = 0; i < load_path_list.Count(); i++)
                 {
-                    gg = load_path_list[aa];
+                    stored_path = load_path_list[i];
                     // The file name is the text after the last backslash. For "C:\m\a.ini" the
                     // reversed string is "ini.a\m\:C", whose first backslash is at 5. Keeping
                     // those 5 characters and reversing again gives "a.ini".
-                    g = ReverseString(gg);
-                    xx = g.IndexOf("\\");
-                    if (xx != 0)
+                    file_name = ReverseString(stored_path);
+                    slash = file_name.IndexOf("\\");
+                    if (slash != 0)
                     {
-                        g = g.Remove(xx);
-                        g = ReverseString(g);
+                        file_name = file_name.Remove(slash);
+                        file_name = ReverseString(file_name);
                     }
                     // Rows are listed in load_path_list's order, so the selected row's index
                     // tells two recent files with the same name in different folders apart.
-                    if (EventElement.Item_Desp == g && aa == LoadPanelV.SelectedIndex)
+                    if (EventElement.Item_Desp == file_name && i == LoadPanelV.SelectedIndex)
                     {
-                        Exe_Macro_file = load_path_list[aa];
+                        Exe_Macro_file = load_path_list[i];
                         return;
                     }
                 }
@@ -203,32 +203,32 @@ namespace SmartKey {
             int i;
             int n_path_num = 0;
             string str_path_num = n_path_num.ToString();
-            string aa, tmp_str2, fullpath;
+            string value, tmp_str2, fullpath;
             // The recent-file list is read from G.ini in CurrentPath, under section "Path", with
             // key "Count" and keys "0" to Count-1.
             fullpath = CurrentPath + "G.ini";
             if (File.Exists(fullpath))
             {
-                aa = PopValue("Path", "Count", fullpath);
-                if (aa != null)
+                value = PopValue("Path", "Count", fullpath);
+                if (value != null)
                 {
                     // A missing, empty or "0" Count leaves the list empty, but the load panels are
                     // still shown.
-                    if (aa != "" && aa != "0")
+                    if (value != "" && value != "0")
                     {
-                        n_path_num = Convert.ToInt32(aa);
+                        n_path_num = Convert.ToInt32(value);
                         for (i = 0; i < n_path_num; i++)
                         {
                             str_path_num = i.ToString();
-                            aa = PopValue("Path", str_path_num, fullpath);
-                            load_path_list.Add(aa);
+                            value = PopValue("Path", str_path_num, fullpath);
+                            load_path_list.Add(value);
                         }
                     }
                 }
                 for (i = 0; i < load_path_list.Count(); i++)
                 {
-                    aa = load_path_list[i];
-                    tmp_str2 = ReverseString(aa);
+                    value = load_path_list[i];
+                    tmp_str2 = ReverseString(value);
                     int j = tmp_str2.IndexOf("\\");
                     if (j != 0)
                     {
@@ -246,8 +246,8 @@ namespace SmartKey {
         {
             bool boolresult;
             int i;
-            string type1sub, actionresult1,tmp_str1,tmp_str2, actionresult7;
-            string aa = "";
+            string step_type, key_name,tmp_str1,tmp_str2, step_action;
+            string question = "";
             
             // Removing a step by click works only when no record mode is active, that is, when all
             // four record icons show their original brush.
@@ -256,18 +256,18 @@ namespace SmartKey {
                 // Current_Function counts keys from 1, and LoadOK_Set leaves it at 0, so it must
                 // be at least 1 before this runs. Each step keeps its type and action in element
                 // 0.
-                type1sub = FunctionKey_Btn[Current_Function - 1].F_Macro[index].type[0];
-                actionresult7= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0];
-                actionresult1= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0];
+                step_type = FunctionKey_Btn[Current_Function - 1].F_Macro[index].type[0];
+                step_action= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0];
+                key_name= FunctionKey_Btn[Current_Function - 1].F_Macro[index].action[0];
                 
-                aa = "Remove item (" + actionresult7 + ") ?";
-                boolresult = CusMsgBox(aa, IconType.WARNING, BtnType.BTN_OK_CANCEL, "OK", "Cancel", "-1");
+                question = "Remove item (" + step_action + ") ?";
+                boolresult = CusMsgBox(question, IconType.WARNING, BtnType.BTN_OK_CANCEL, "OK", "Cancel", "-1");
                 if (boolresult == true)
                 {
                     // List.Remove takes out the first element equal to this step.
                     FunctionKey_Btn[Current_Function - 1].F_Macro.Remove(FunctionKey_Btn[Current_Function - 1].F_Macro[index]);//delete item
                     //Handle down and up
-                    if (type1sub == "KBU")
+                    if (step_type == "KBU")
                     {
                         // The removal above does not shift earlier items, so the search for the
                         // matching press starts just before the deleted release and walks
@@ -279,8 +279,8 @@ namespace SmartKey {
                         // Key steps carry the ",▼" or ",▲" suffix added in LoadOK_Set. The text
                         // before the first comma is the key name used to pair a release with its
                         // press.
-                        int x = actionresult1.IndexOf(",");
-                        actionresult1 = actionresult1.Remove(x);
+                        int x = key_name.IndexOf(",");
+                        key_name = key_name.Remove(x);
                         for (; i >= 0; i--)
                         {
                             tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0];
@@ -288,14 +288,14 @@ namespace SmartKey {
                             tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0];
                             x = tmp_str2.IndexOf(",");
                             tmp_str2 = tmp_str2.Remove(x);
-                            if (tmp_str1 == "KBD" && actionresult1 == tmp_str2)
+                            if (tmp_str1 == "KBD" && key_name == tmp_str2)
                             {
                                 FunctionKey_Btn[Current_Function - 1].F_Macro.Remove(FunctionKey_Btn[Current_Function - 1].F_Macro[i]);
                                 break;
                             }
                         }
                     }
-                    else if (type1sub == "KBD")
+                    else if (step_type == "KBD")
                     {
                         // After the press at index is removed, the step that followed it now sits
                         // at index, so the forward search starts there. Only the first later KBU
@@ -303,8 +303,8 @@ namespace SmartKey {
                         i = index;
                         tmp_str1 = "";
                         tmp_str2 = "";
-                        int x = actionresult1.IndexOf(",");
-                        actionresult1 = actionresult1.Remove(x);
+                        int x = key_name.IndexOf(",");
+                        key_name = key_name.Remove(x);
                         for (; i < FunctionKey_Btn[Current_Function - 1].F_Macro.Count; i++)
                         {
                             tmp_str1 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].type[0];
@@ -312,7 +312,7 @@ namespace SmartKey {
                             tmp_str2 = FunctionKey_Btn[Current_Function - 1].F_Macro[i].action[0];
                             x = tmp_str2.IndexOf(",");
                             tmp_str2 = tmp_str2.Remove(x);
-                            if (tmp_str1 == "KBU" && actionresult1 == tmp_str2)
+                            if (tmp_str1 == "KBU" && key_name == tmp_str2)
                             {
                                 FunctionKey_Btn[Current_Function - 1].F_Macro.Remove(FunctionKey_Btn[Current_Function - 1].F_Macro[i]);
                                 break;
@@ -334,16 +334,16 @@ namespace SmartKey {
                             case "Mouse":
                                 tmp_str1 = "";
                                 tmp_str2 = "";
-                                actionresult7 = FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0];
+                                step_action = FunctionKey_Btn[Current_Function - 1].F_Macro[k].action[0];
                                 // Mouse actions are stored as "x=<X>,y=<Y>". For "x=120,y=45":
                                 // dropping "x=" gives "120,y=45", the loop collects "120",
                                 // removing that leaves ",y=45", and removing ",y=" leaves "45".
-                                actionresult7 = actionresult7.Replace("x=", "");
+                                step_action = step_action.Replace("x=", "");
                                 int ad = 0;
                                 // Collects the X text up to the first space or comma.
-                                while (actionresult7[ad] != ' ' && actionresult7[ad] != ',')
+                                while (step_action[ad] != ' ' && step_action[ad] != ',')
                                 {
-                                    tmp_str1 += actionresult7[ad];
+                                    tmp_str1 += step_action[ad];
                                     ad++;
                                 }
                                 if (tmp_str1 == "")
@@ -352,13 +352,13 @@ namespace SmartKey {
                                 }
                                 if (tmp_str1.Length >= 1)
                                 {
-                                    actionresult7 = actionresult7.Remove(0, ad);
+                                    step_action = step_action.Remove(0, ad);
                                 }
-                                actionresult7 = actionresult7.Trim();
-                                actionresult7 = actionresult7.Replace(",y=", "");
-                                for (ad = 0; ad < actionresult7.Length; ad++)
+                                step_action = step_action.Trim();
+                                step_action = step_action.Replace(",y=", "");
+                                for (ad = 0; ad < step_action.Length; ad++)
                                 {
-                                    tmp_str2 += actionresult7[ad];
+                                    tmp_str2 += step_action[ad];
                                 }
                                 // An empty Y, or a lone comma left over, is shown as 0.
                                 if (tmp_str2 == "" || tmp_str2 == ",")

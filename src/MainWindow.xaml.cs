@@ -36,7 +36,7 @@ namespace SmartKey
             String y_t = "";
             String str_path = "";
             String str_word_tmp = "";
-            byte[] tt = GetPasswordBytes();
+            byte[] password_bytes = GetPasswordBytes();
 
             if (FunctionKey_Btn[index].F_Macro.Count == 0)
             {
@@ -178,7 +178,7 @@ namespace SmartKey
                             
                             Lock.Foreground = Lock_Press;
                             Lock_Password = data;
-                            word = AES.Decrypt(data, tt);
+                            word = AES.Decrypt(data, password_bytes);
                             for (int i = 0; i < word.Length; i++) str_word_tmp += "*";
                             TextWord.Text = str_word_tmp;
                         }
@@ -534,7 +534,7 @@ namespace SmartKey
             FunctionKey_Btn[Current_Function - 1].F_Macro.Clear();
 
             String data;
-            int blo = 0;
+            int stars = 0;
             int ln;
 
             ActionList list = new ActionList();
@@ -543,12 +543,12 @@ namespace SmartKey
             data = TextWord.Text;
             for (ln = 0; ln < data.Length; ln++)
             {
-                if (data[ln] == '*') blo++;
+                if (data[ln] == '*') stars++;
             }
             // Text made only of '*' while the lock is on is the mask that LoadFunction or Lock_Click
             // shows, so the ciphertext in Lock_Password is saved with "E,". Any other text is saved
             // as plain text with "D,". Empty text never reaches here because of the check above.
-            if (blo == data.Length && Lock.Foreground != Lock_Org)
+            if (stars == data.Length && Lock.Foreground != Lock_Org)
             {
                 data = ("E," + Lock_Password);
             }
